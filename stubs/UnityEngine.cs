@@ -536,6 +536,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	// Declared for ScoreManager's using; the game uses none of its types.
+	// Declared for ScoreManager's using; the game uses none of its types. An empty namespace
+	// isn't kept in the assembly, so it holds one internal placeholder.
 	class Placeholder { }
 }
