@@ -100,7 +100,9 @@ public static class Scene {
 		spin.StartButton = Button("StartButton", WeelButton.Init.StartButton);
 		spin.StopButton = Button("StopButton", WeelButton.Init.StopButton);
 		spin.StopButton.gameObject.SetActive(false);
+		// The wheel lies above the touch box, so a tap's ray meets none of its segments.
 		spin.texture_wheel = new GameObject("Wheel").transform;
+		spin.texture_wheel.position = new Vector3(0, 300, 10);
 		spin.texture_wheel_bg = new GameObject("WheelBackground");
 		spin.texture_pin = Add<TriggerEnter>("Pin").gameObject;
 		spin.ViewerText = Add<UILabel>("ViewerText");
@@ -109,8 +111,10 @@ public static class Scene {
 		// The wheel's segments, named by their coin values.
 		spin.coinsCount = new int[] { 5, 10, 15, 20, 25, 30, 40, 50 };
 		segments = new GameObject[spin.coinsCount.Length];
-		for(int i = 0; i < segments.Length; i++)
+		for(int i = 0; i < segments.Length; i++){
 			segments[i] = Add<BoxCollider>(spin.coinsCount[i].ToString()).gameObject;
+			segments[i].transform.position = spin.texture_wheel.position;
+		}
 	}
 
 	static T Add<T>(string name) where T : Component, new(){
