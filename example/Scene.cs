@@ -178,17 +178,15 @@ public static class Scene {
 	public static string Command(string line){
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		float a = 0, b = 0;
-		bool numbers = words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out a)
-			&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out b);
 		SpinWeelManager spin = SpinWeelManager.instance;
 		switch(words.Length == 0 ? "" : words[0]){
 		case "tap":
-			if(!numbers)
+			if(words.Length != 3 || !Number(words[1], out a) || !Number(words[2], out b))
 				return Commands;
 			Host.Press(a, b);
 			break;
 		case "wait":
-			if(words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out a))
+			if(words.Length != 2 || !Number(words[1], out a))
 				return Commands;
 			Wait(a);
 			break;
@@ -210,6 +208,10 @@ public static class Scene {
 			return Commands;
 		}
 		return Status();
+	}
+
+	static bool Number(string word, out float value){
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
 	static void Click(UIButton button){

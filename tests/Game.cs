@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the example does, in a save folder of its own.
+/// Starts the game as the example does, in an empty save folder of its own.
 /// </summary>
 public static class Game {
 
@@ -15,7 +15,10 @@ public static class Game {
 		Host.Unload();
 		Screen.width = width;
 		Screen.height = height;
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "coinpusher-tests", Guid.NewGuid().ToString());
+		string folder = Path.Combine(Path.GetTempPath(), "coinpusher-tests");
+		if(Directory.Exists(folder))
+			Directory.Delete(folder, true);
+		Application.persistentDataPath = folder;
 		PlayerPrefs.SetInt("CurrentLevel", 0);
 		Scene.Start();
 	}
