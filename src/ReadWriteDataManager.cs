@@ -128,10 +128,12 @@ public class ReadWriteDataManager : MonoBehaviour {
 		if(curCount < 40)
 		{
 			//fist saved time
-			DateTime saveTime = Convert.ToDateTime(time);
+			DateTime saveTime = Convert.ToDateTime(time, System.Globalization.CultureInfo.InvariantCulture);
 			DateTime curTime = DateTime.Now;
 			int time2 = (int)(curTime - saveTime).TotalSeconds;
 			int coins = time2 / 300;
+			if(coins < 0)
+				coins = 0;
 			int iCount = Convert.ToInt32(_count);
 			int addCount = iCount + coins;
 			
@@ -143,8 +145,8 @@ public class ReadWriteDataManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads the old per-key format. A stored coin_count of 0 returns before score, prizes and file
-	/// deletion, so the old file stays and this path runs again on every load.
+	/// Reads the old per-key format. A stored coin_count of 0 still loads score and prizes and
+	/// deletes the old file.
 	/// </summary>
 	private void LoadFromPlayerPrefs(){
 		Debug.Log("+++++Loading global player prefs++++");
@@ -153,7 +155,6 @@ public class ReadWriteDataManager : MonoBehaviour {
 		if(coinsCount == 0)
 		{
 			Debug.Log("Coin count is not saved.");
-			return;
 		}
 		
 		ScoreData scoreData = new ScoreData();

@@ -73,7 +73,7 @@ public class SaveManager {
 		userData.PauseTime = manager.GetPauseTime();
 
 		userData.Level = scoreData.Level;
-		// Local time as a current-culture string, parsed back by AddCoinsFromTime for the
+		// Local time as an invariant-culture string, parsed back by AddCoinsFromTime for the
 		// away-time refill.
 		userData.LastExitTime = SaveTime();
 		userData.CoinsCount = scoreData.CoinsCount;
@@ -160,7 +160,7 @@ public class SaveManager {
 	private string SaveTime()
 	{
 		string saveTime = string.Empty;
-		saveTime = System.DateTime.Now.ToString();
+		saveTime = System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		return saveTime;
 	}
 

@@ -96,8 +96,8 @@ public class ScoreManager : MonoBehaviour {
 		if(Score.text != string.Empty)
 		{
 			string _score = Score.text;
-			string scoreCurr = _score.Substring(0, _score.IndexOf("/"));
-			string scoreMax = _score.Substring(_score.IndexOf("/")+1, _score.Length - _score.IndexOf("/")-1);
+			string scoreCurr = _score.Substring(0, _score.IndexOf('/'));
+			string scoreMax = _score.Substring(_score.IndexOf('/')+1, _score.Length - _score.IndexOf('/')-1);
 			SetScoreTexture(System.Convert.ToInt32(Level.text), System.Convert.ToInt32(scoreCurr), System.Convert.ToInt32(scoreMax));
 		}
 	}
@@ -129,8 +129,8 @@ public class ScoreManager : MonoBehaviour {
 		if(Score.text != string.Empty)
 		{
 			string _score = Score.text;
-			string scoreCurr = _score.Substring(0, _score.IndexOf("/"));
-			string scoreMax = _score.Substring(_score.IndexOf("/")+1, _score.Length - _score.IndexOf("/")-1);
+			string scoreCurr = _score.Substring(0, _score.IndexOf('/'));
+			string scoreMax = _score.Substring(_score.IndexOf('/')+1, _score.Length - _score.IndexOf('/')-1);
 			int count = System.Convert.ToInt32(scoreCurr);
 			count += _count;
 			
@@ -186,7 +186,7 @@ public class ScoreManager : MonoBehaviour {
 
 	public int GetCurCount(){
 		string _score = Score.text;
-		string scoreCurr = _score.Substring(0, _score.IndexOf("/"));
+		string scoreCurr = _score.Substring(0, _score.IndexOf('/'));
 		int coinCurrent = System.Convert.ToInt32(scoreCurr);
 		return coinCurrent;
 	}
@@ -207,13 +207,16 @@ public class ScoreManager : MonoBehaviour {
 			// max computed from the level.
 			string curScore;
 			try{
-				curScore = Score.text.Substring(0, Score.text.IndexOf("/"));
+				curScore = Score.text.Substring(0, Score.text.IndexOf('/'));
 			}
 			catch{
 				string curLevel = Level.text;
 				if(curLevel != string.Empty)
 				{
 					Debug.Log (curLevel);
+					// The max of each level before this one, from level 1 up.
+					for(int i = 1; i < int.Parse(curLevel); i++)
+						currentLevelMaxCoins = CalculateLevelCoins(i);
 					int score = CalculateLevelCoins(int.Parse(curLevel));
 					Score.text = Score.text + "/" + score.ToString();
 				}
@@ -237,8 +240,8 @@ public class ScoreManager : MonoBehaviour {
 		if(Score.text != string.Empty)
 		{
 			string _score = Score.text;
-			string scoreCurr = _score.Substring(0, _score.IndexOf("/"));
-			string scoreMax = _score.Substring(_score.IndexOf("/")+1, _score.Length - _score.IndexOf("/")-1);
+			string scoreCurr = _score.Substring(0, _score.IndexOf('/'));
+			string scoreMax = _score.Substring(_score.IndexOf('/')+1, _score.Length - _score.IndexOf('/')-1);
 			int count = System.Convert.ToInt32(scoreCurr);
 			currentLevelMaxCoins = System.Convert.ToInt32(scoreMax);
 			

@@ -48,6 +48,9 @@ public class SoundManager : MonoBehaviour {
 	public void AudioPlay(SoundType type){
 		if(gameManager.Mute){
 			AudioClip audioClip = GetClip(type);
+			// Sound_None and unassigned clips yield null and are skipped.
+			if(audioClip == null)
+				return;
 			// Each call adds its own AudioSource and destroys it after the clip length, so
 			// overlapping sounds do not cut each other off.
 			source = gameObject.AddComponent<AudioSource>();

@@ -84,7 +84,7 @@ public class SpinWeelManager : MonoBehaviour
 		// 2.9 s.
 		angleAcceleration = 250f;		
 		maxVelocity = 360;
-		prevTime = Time.time;
+		time = Time.time;
 	}
 	//angleAcceleration = -180f : angleAcceleration -> determines angular deceleration
 	public void StopWeel(){

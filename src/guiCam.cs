@@ -19,6 +19,10 @@ public class guiCam : MonoBehaviour {
 		
 	 }
 
+	void OnDestroy () {
+		Destroy(rt);
+	}
+
 void OnGUI()
 	
 	{

@@ -78,6 +78,7 @@ public class PlayTests {
 		CoinBase coin = Object.FindObjectOfType(typeof(CoinManager)) is CoinManager coins ? coins.CreateCoin(2, 0, 0, Vector3.back, Quaternion.identity) : null;
 
 		Assert.Equal(SoundManager.SoundType.Sound_None, SoundManager.instance.GetSoundTypeOfCoin(coin));
+		Assert.Equal("", Game.Output(() => SoundManager.instance.AudioPlay(SoundManager.SoundType.Sound_None)));
 		coin.cointType = CoinBase.CoinType.XP15;
 		Assert.Equal(SoundManager.SoundType.Sound_BonusXPCollected, SoundManager.instance.GetSoundTypeOfCoin(coin));
 		Assert.Equal(2f, SoundManager.instance.GetLevelUpSoundLenght());

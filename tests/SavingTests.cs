@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using JsonFx.Json;
 using UnityEngine;
@@ -67,13 +68,36 @@ public class SavingTests {
 		Scene.Command("quit");
 		UserData1 data = JsonReader.Deserialize<UserData1>(File.ReadAllText(Game.SavePath("PlayerData.txt")));
 		data.CoinsCount = saved;
-		data.LastExitTime = DateTime.Now.AddSeconds(-secondsAway).ToString();
+		data.LastExitTime = DateTime.Now.AddSeconds(-secondsAway).ToString(CultureInfo.InvariantCulture);
 		using(StreamWriter writer = File.CreateText(Game.SavePath("PlayerData.txt")))
 			new JsonDataWriter(new JsonWriterSettings()).Serialize(writer, data);
 
 		Game.Restart();
 
 		Assert.Equal(restored, Game.Score.CoinsCount.text);
+	}
+
+	[Fact]
+	public void SaveIsReadBackUnderAnotherCulture(){
+		Game.Start();
+		Game.Score.CoinsCount.text = "20";
+		Scene.Command("tap 300 300");
+		// The Thai calendar writes the year 543 ahead, and Thai comparison skips "/".
+		UnderThai(() => Scene.Command("quit"));
+
+		Game.Restart();
+		Assert.Equal("19", Game.Score.CoinsCount.text);
+
+		UnderThai(Game.Restart);
+		Assert.Equal("19", Game.Score.CoinsCount.text);
+		Assert.Single(GameManager.instance.CoinsList);
+	}
+
+	static void UnderThai(Action action){
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+		try { action(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -102,5 +126,17 @@ public class SavingTests {
 
 		Assert.Equal("30", Game.Score.CoinsCount.text);
 		Assert.Equal(2, GameManager.instance.CoinsList.Count);
+	}
+
+	[Fact]
+	public void OldFormatWithNoCoinsOnTheTableAtLevel3IsConverted(){
+		Game.Start();
+		File.WriteAllLines(Game.SavePath("PlayerPrefs.txt"), new[] { "level=3", "available_coins=30", "score=250", "coin_count=0" });
+
+		Game.Restart();
+
+		Assert.Equal("30", Game.Score.CoinsCount.text);
+		Assert.Equal("250/309", Game.Score.Score.text);
+		Assert.False(File.Exists(Game.SavePath("PlayerPrefs.txt")));
 	}
 }

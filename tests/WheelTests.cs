@@ -12,7 +12,10 @@ public class WheelTests {
 		Scene.Command("wheel");
 		Assert.Equal(GameManager.GameMode.ViewMenu, GameManager.instance.gameMode);
 		Assert.False(wheel.ClosePanel[0].activeSelf);
+		Scene.Command("wait 1");
 		Scene.Command("start");
+		// One frame into the spin it has barely turned.
+		Assert.True(Math.Abs(wheel.texture_wheel.rotation.z) < 0.01f);
 		Scene.Command("wait 3");
 		Scene.Command("stop");
 		Scene.Command("wait 12");
