@@ -72,7 +72,7 @@ public class ReadWriteDataManager : MonoBehaviour {
 				LoadFromPlayerPrefs();
 			}
 			else {
-				UserData1 loadData = saveManager.LoadData();
+				UserData loadData = saveManager.LoadData();
 				if(loadData != null){
 					status = true;
 					gameManager.Mute = loadData.Mute;

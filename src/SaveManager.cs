@@ -28,15 +28,15 @@ public class SaveManager {
 		CteateData(manager, scoreData, prizeList);
 	}
 
-	public UserData1 LoadData()
+	public UserData LoadData()
 	{
-		UserData1 userData = null;
+		UserData userData = null;
 		// Returns null when no save file exists, which callers treat as nothing to load.
 		if(File.Exists(savePath))
 		{
 			StreamReader reader = new StreamReader(savePath);
 			string streamJson = reader.ReadToEnd();
-			userData = JsonReader.Deserialize<UserData1>(streamJson);
+			userData = JsonReader.Deserialize<UserData>(streamJson);
 			reader.Close();
 		}
 		return userData;
@@ -67,7 +67,7 @@ public class SaveManager {
 
 	void CteateData(GameManager manager, ScoreData scoreData, PrizeRootTypeList prizeList)
 	{
-		UserData1 userData = new UserData1();
+		UserData userData = new UserData();
 		
 		userData.Mute = manager.Mute;
 		userData.PauseTime = manager.GetPauseTime();
@@ -168,7 +168,7 @@ public class SaveManager {
 
 
 [System.Serializable]
-public class UserData1
+public class UserData
 {
 	public bool Mute;
 	public float PauseTime;
@@ -181,7 +181,7 @@ public class UserData1
 	public bool IsFirstPlay = true;
 
 	public List<CoinData> Coins = new List<CoinData>();
-    public UserData1() {
+    public UserData() {
     }
 }
 

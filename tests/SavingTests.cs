@@ -66,7 +66,7 @@ public class SavingTests {
 	public void AwayTimeRefillsCoinsUpTo40(string saved, int secondsAway, string restored){
 		Game.Start();
 		Scene.Command("quit");
-		UserData1 data = JsonReader.Deserialize<UserData1>(File.ReadAllText(Game.SavePath("PlayerData.txt")));
+		UserData data = JsonReader.Deserialize<UserData>(File.ReadAllText(Game.SavePath("PlayerData.txt")));
 		data.CoinsCount = saved;
 		data.LastExitTime = DateTime.Now.AddSeconds(-secondsAway).ToString(CultureInfo.InvariantCulture);
 		using(StreamWriter writer = File.CreateText(Game.SavePath("PlayerData.txt")))
