@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour {
 		return pauseTime;
 	}
 
-	public void AddCon(CoinBase coin){
+	public void AddCoin(CoinBase coin){
 		CoinsList.Add(coin);
 	}
 

@@ -101,7 +101,7 @@ public class ReadWriteDataManager : MonoBehaviour {
 								coin.soundIsPlay = true;
 								coin.EnableParticle(false);
 								coin.EnableGiantProcessed(true);
-								gameManager.AddCon(coin);
+								gameManager.AddCoin(coin);
 							}
 						}
 					}
@@ -198,7 +198,7 @@ public class ReadWriteDataManager : MonoBehaviour {
 				coin.soundIsPlay = true;
 				coin.EnableParticle(false);
 				coin.EnableGiantProcessed(true);
-				gameManager.AddCon(coin);
+				gameManager.AddCoin(coin);
 			}
 		}
 		

@@ -143,9 +143,9 @@ public class TapManager : MonoBehaviour
                     playerCoins -= 1;
                     TapBarViev();
                     scoreManager.CoinsCount.text = playerCoins.ToString();
-                    CoinBase coins = coinManager.CreateCoin(0, 0, 0, new Vector3(worldPos.x, coinsPosition.y, clickPointZ), coinsRotation);
+                    CoinBase coin = coinManager.CreateCoin(0, 0, 0, new Vector3(worldPos.x, coinsPosition.y, clickPointZ), coinsRotation);
 
-                    gameManager.AddCon(coins);
+                    gameManager.AddCoin(coin);
                 }
                 else
                 {
