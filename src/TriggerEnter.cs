@@ -23,15 +23,15 @@ public class TriggerEnter : MonoBehaviour
 
         if (DetectColliderOnce)
         {
-            int KostilVar = int.Parse(Coll.gameObject.name);
+            int coins = int.Parse(Coll.gameObject.name);
 
             if (ScoreManager.instance)
             {                
-                ScoreManager.instance.SetPartyCoinsCount(KostilVar);//пришлось разделить
+                ScoreManager.instance.SetPartyCoinsCount(coins);//пришлось разделить
             } 
             if (SpinWeelManager.instance)
             {
-                SpinWeelManager.instance.ViewText(KostilVar);
+                SpinWeelManager.instance.ViewText(coins);
             }
 
         }
