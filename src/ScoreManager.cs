@@ -114,7 +114,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 		else
 		{
-			Debug.LogError("Level Label is NotConvertedAttribute assigned!");
+			Debug.LogError("Level Label is not assigned!");
 		}
 
 		return result;
@@ -150,7 +150,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 		else
 		{
-			Debug.LogError("Score Label is NotConvertedAttribute assigned!");
+			Debug.LogError("Score Label is not assigned!");
 		}
 	}
 
@@ -163,7 +163,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 		else
 		{
-			Debug.LogError("CoinsCount Label is NotConvertedAttribute assigned!");
+			Debug.LogError("CoinsCount Label is not assigned!");
 		}
 	}
 
@@ -176,7 +176,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 		else
 		{
-			Debug.LogError("CoinsCount Label is NotConvertedAttribute assigned!");
+			Debug.LogError("CoinsCount Label is not assigned!");
 		}
 	}
 
