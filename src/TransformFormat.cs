@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Fits the prize panel and help window to the screen's aspect ratio.
@@ -9,7 +8,6 @@ public class TransformFormat : MonoBehaviour    //класс для настро
     public static string ScreenResolution = string.Empty;
     public UIPanel PrizePanel;
     public Transform PrizeHelpWindow;
-    static Dictionary<string, int> be;
 
     void OnEnable()    //автоопределение разрешения
 	{
