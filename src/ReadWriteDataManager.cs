@@ -130,12 +130,11 @@ public class ReadWriteDataManager : MonoBehaviour {
 			//fist saved time
 			DateTime saveTime = Convert.ToDateTime(time, System.Globalization.CultureInfo.InvariantCulture);
 			DateTime curTime = DateTime.Now;
-			int time2 = (int)(curTime - saveTime).TotalSeconds;
-			int coins = time2 / 300;
+			int seconds = (int)(curTime - saveTime).TotalSeconds;
+			int coins = seconds / 300;
 			if(coins < 0)
 				coins = 0;
-			int iCount = Convert.ToInt32(_count);
-			int addCount = iCount + coins;
+			int addCount = curCount + coins;
 			
 			if(addCount > 40)
 				addCount = 40;
@@ -176,24 +175,24 @@ public class ReadWriteDataManager : MonoBehaviour {
 			int prizesubtype = MyPlayerPrefs.GetInt(type, 0);
 			
 			type = str + "_posx";
-			Vector3 scaleVec;
-			scaleVec.x = MyPlayerPrefs.GetFloat(type);
+			Vector3 position;
+			position.x = MyPlayerPrefs.GetFloat(type);
 			type = str + "_posy";
-			scaleVec.y = MyPlayerPrefs.GetFloat(type);
+			position.y = MyPlayerPrefs.GetFloat(type);
 			type = str + "_posz";
-			scaleVec.z = MyPlayerPrefs.GetFloat(type);
+			position.z = MyPlayerPrefs.GetFloat(type);
 			
 			type = str + "_rotx";
-			Quaternion rotationQuar;
-			rotationQuar.x = MyPlayerPrefs.GetFloat(type);
+			Quaternion rotation;
+			rotation.x = MyPlayerPrefs.GetFloat(type);
 			type = str + "_roty";
-			rotationQuar.y = MyPlayerPrefs.GetFloat(type);
+			rotation.y = MyPlayerPrefs.GetFloat(type);
 			type = str + "_rotz";
-			rotationQuar.z = MyPlayerPrefs.GetFloat(type);
+			rotation.z = MyPlayerPrefs.GetFloat(type);
 			type=str+"_rotw";
-			rotationQuar.w = MyPlayerPrefs.GetFloat(type);
+			rotation.w = MyPlayerPrefs.GetFloat(type);
 
-			CoinBase coin = coinManager.CreateCoin(cointype, prizetype, prizesubtype, scaleVec, rotationQuar);
+			CoinBase coin = coinManager.CreateCoin(cointype, prizetype, prizesubtype, position, rotation);
 			if(coin != null){
 				coin.soundIsPlay = true;
 				coin.EnableParticle(false);
