@@ -25,7 +25,7 @@ public class SaveManager {
 
 	public void SaveData(GameManager manager, ScoreData scoreData, PrizeRootTypeList prizeList)
 	{
-		CteateData(manager, scoreData, prizeList);
+		CreateData(manager, scoreData, prizeList);
 	}
 
 	public UserData LoadData()
@@ -44,9 +44,7 @@ public class SaveManager {
 
 	static string savePath{
 		get{
-			string path = string.Empty;
-			path = Application.persistentDataPath + "/PlayerData.txt";
-			return path;
+			return Application.persistentDataPath + "/PlayerData.txt";
 		}
 	}
 
@@ -65,7 +63,7 @@ public class SaveManager {
 
 
 
-	void CteateData(GameManager manager, ScoreData scoreData, PrizeRootTypeList prizeList)
+	void CreateData(GameManager manager, ScoreData scoreData, PrizeRootTypeList prizeList)
 	{
 		UserData userData = new UserData();
 		
@@ -130,11 +128,9 @@ public class SaveManager {
 	}
 
 	//Backward saving converting.
-	static string convetPath{
+	static string convertPath{
 		get{
-			string path = string.Empty;
-			path = Application.persistentDataPath + "/PlayerPrefs.txt";
-			return path;
+			return Application.persistentDataPath + "/PlayerPrefs.txt";
 		}
 	}
 
@@ -142,7 +138,7 @@ public class SaveManager {
 	public bool Convert()
 	{
 		bool status = false;
-		if(File.Exists(convetPath))
+		if(File.Exists(convertPath))
 		{
 			status = true;
 		}
@@ -151,17 +147,15 @@ public class SaveManager {
 
 	public void DeleteData()
 	{
-		if(File.Exists(convetPath))
+		if(File.Exists(convertPath))
 		{
-			File.Delete(convetPath);
+			File.Delete(convertPath);
 		}
 	}
 
 	private string SaveTime()
 	{
-		string saveTime = string.Empty;
-		saveTime = System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
-		return saveTime;
+		return System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 }
