@@ -13,7 +13,7 @@ public class CoinBase : MonoBehaviour {
 		CoinWall
 	}
 
-	public CoinType cointType;
+	public CoinType coinType;
 	public int prizeType;
 	public int prizeSubType;
 

@@ -13,7 +13,7 @@ public class CoinManager : MonoBehaviour {
 
 		GameObject obj = Instantiate(CoinPrefabs[coinType], position, rotation) as GameObject;
 		CoinBase coin = obj.GetComponent<CoinBase>();
-		coin.cointType = (CoinBase.CoinType)coinType;
+		coin.coinType = (CoinBase.CoinType)coinType;
 		coin.prizeType = prizeType;
 		coin.prizeSubType = prizeSubType;
 		return coin;

@@ -90,7 +90,7 @@ public class SaveManager {
 				CoinData coinData = new CoinData();
 
 				coinData.CoinName = "Coin " + i.ToString();
-				coinData.CoinType = (int)manager.CoinsList[i].cointType;
+				coinData.CoinType = (int)manager.CoinsList[i].coinType;
 				coinData.PrizeType = (int)manager.CoinsList[i].prizeType;
 				coinData.PrizeSubType = (int)manager.CoinsList[i].prizeSubType;
 				

@@ -109,22 +109,22 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public SoundType GetSoundTypeOfCoin(CoinBase _coinBase)
 	{
-		if(_coinBase.cointType == CoinBase.CoinType.BasicCoin)
+		if(_coinBase.coinType == CoinBase.CoinType.BasicCoin)
 		{
 			return SoundType.Sound_CoinCollected;
 		}
-		else if(_coinBase.cointType == CoinBase.CoinType.CoinPrize)
+		else if(_coinBase.coinType == CoinBase.CoinType.CoinPrize)
 		{
 			return SoundType.Sound_PrizeCollected;
 		}
-		else if(_coinBase.cointType == CoinBase.CoinType.GiantCoin){
+		else if(_coinBase.coinType == CoinBase.CoinType.GiantCoin){
 			return SoundType.Sound_None;
 		}
-		else if(_coinBase.cointType == CoinBase.CoinType.XP15)
+		else if(_coinBase.coinType == CoinBase.CoinType.XP15)
 		{
 			return SoundType.Sound_BonusXPCollected;
 		}
-		else if(_coinBase.cointType == CoinBase.CoinType.CoinWall){
+		else if(_coinBase.coinType == CoinBase.CoinType.CoinWall){
 			return SoundType.Sound_OpenWall;
 		}
 

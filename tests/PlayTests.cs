@@ -79,7 +79,7 @@ public class PlayTests {
 
 		Assert.Equal(SoundManager.SoundType.Sound_None, SoundManager.instance.GetSoundTypeOfCoin(coin));
 		Assert.Equal("", Game.Output(() => SoundManager.instance.AudioPlay(SoundManager.SoundType.Sound_None)));
-		coin.cointType = CoinBase.CoinType.XP15;
+		coin.coinType = CoinBase.CoinType.XP15;
 		Assert.Equal(SoundManager.SoundType.Sound_BonusXPCollected, SoundManager.instance.GetSoundTypeOfCoin(coin));
 		Assert.Equal(2f, SoundManager.instance.GetLevelUpSoundLenght());
 	}

@@ -47,7 +47,7 @@ public class SavingTests {
 		Assert.Equal("0/100", Game.Score.Score.text);
 		Assert.Equal(2, GameManager.instance.CoinsList.Count);
 		CoinBase coin = GameManager.instance.CoinsList[1];
-		Assert.Equal(CoinBase.CoinType.BasicCoin, coin.cointType);
+		Assert.Equal(CoinBase.CoinType.BasicCoin, coin.coinType);
 		Assert.Equal(new Vector3(188, 150, 45).ToString(), coin.transform.position.ToString());
 		Assert.Equal(turned.z, coin.transform.rotation.z);
 		Assert.Equal(turned.w, coin.transform.rotation.w);
@@ -116,7 +116,7 @@ public class SavingTests {
 		Assert.False(GameManager.instance.Mute);
 		Assert.Equal(2, GameManager.instance.CoinsList.Count);
 		Assert.Equal(12.5f, GameManager.instance.CoinsList[0].transform.position.x);
-		Assert.Equal(CoinBase.CoinType.CoinPrize, GameManager.instance.CoinsList[1].cointType);
+		Assert.Equal(CoinBase.CoinType.CoinPrize, GameManager.instance.CoinsList[1].coinType);
 		Assert.Equal(3, GameManager.instance.CoinsList[1].prizeSubType);
 		Assert.Equal(5, Game.Prizes.GetPrizeCollection().SubTypeList[9].SubType4List);
 		Assert.False(File.Exists(Game.SavePath("PlayerPrefs.txt")));
