@@ -17,7 +17,7 @@ public class ScoreManager : MonoBehaviour {
 	public UILabel Level;
 	public UILabel Score;
 
-	private int currenctCoins;
+	private int currentCoins;
 	private int currentLevelMaxCoins;
 	private int oldLevelMaxCoins;
 
@@ -134,7 +134,7 @@ public class ScoreManager : MonoBehaviour {
 			int count = System.Convert.ToInt32(scoreCurr);
 			count += _count;
 			
-			currenctCoins = count;
+			currentCoins = count;
 			
 			SetScoreTexture(System.Convert.ToInt32(Level.text), count, currentLevelMaxCoins);
 
@@ -234,7 +234,7 @@ public class ScoreManager : MonoBehaviour {
 				CoinsCount.text = "42";
 			
 			Score.text = "0/100";
-			currenctCoins = 0;
+			currentCoins = 0;
 		}
 		
 		if(Score.text != string.Empty)

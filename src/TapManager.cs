@@ -141,7 +141,7 @@ public class TapManager : MonoBehaviour
                 if (playerCoins > 0)
                 {
                     playerCoins -= 1;
-                    TapBarViev();
+                    TapBarView();
                     scoreManager.CoinsCount.text = playerCoins.ToString();
                     CoinBase coin = coinManager.CreateCoin(0, 0, 0, new Vector3(worldPos.x, coinsPosition.y, clickPointZ), coinsRotation);
 
@@ -155,7 +155,7 @@ public class TapManager : MonoBehaviour
         }
     }
 
-    void TapBarViev()
+    void TapBarView()
     {
         TapCoinsBar[TapCount].spriteName = DisableBarImage;
         TapCount += 1;
