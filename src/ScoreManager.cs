@@ -233,7 +233,7 @@ public class ScoreManager : MonoBehaviour {
 			else
 				CoinsCount.text = "42";
 			
-			Score.text = "0/100";
+			Score.text = "0/" + targetStartScore;
 			currentCoins = 0;
 		}
 		
