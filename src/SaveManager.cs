@@ -11,8 +11,6 @@ using System.IO;
 public class SaveManager {
 
 	static SaveManager _saveManager;
-	private GameManager gameManager;
-	private CoinManager coinManager;
 	public static SaveManager saveManager{
 		get{
 			if(_saveManager == null)
